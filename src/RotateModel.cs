@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class RotateModel : MonoBehaviour {
+	public Material[] matColor;
+	
+	GameObject goWheelFL, goWheelFR, goWheelRL, goWheelRR;
+	float wheelSpeed = 5.0f;
+	
+	// Use this for initialization
+	void Awake() {
+		goWheelFL = GameObject.Find("FL").gameObject;
+		goWheelFR = GameObject.Find("FR").gameObject;
+		goWheelRL = GameObject.Find("RL").gameObject;
+		goWheelRR = GameObject.Find("RR").gameObject;
+	}
+	
+	void Start () {
+	}
+	
+	
+	// Update is called once per frame
+	void Update () {
+		goWheelFL.transform.Rotate( -Vector3.forward * wheelSpeed );
+		goWheelFR.transform.Rotate( -Vector3.forward * wheelSpeed );
+		goWheelRL.transform.Rotate( -Vector3.forward* wheelSpeed );
+		goWheelRR.transform.Rotate( -Vector3.forward* wheelSpeed );
+	}
+	
+	void FixedUpdate(){
+	}
+	
+	// TEST COLORS //
+	void OnGUI(){
+		if (GUI.Button (new Rect (Screen.width- 100, 0, 100, 100), "Red")){
+			transform.GetChild(0).GetComponent<Renderer>().material = matColor[0];
+		}
+		if (GUI.Button (new Rect (Screen.width- 100, 110, 100, 100), "Yellow")){
+			transform.GetChild(0).GetComponent<Renderer>().material = matColor[1];
+		}	
+		if (GUI.Button (new Rect (Screen.width- 100, 220, 100, 100), "Blue")){
+			transform.GetChild(0).GetComponent<Renderer>().material = matColor[2];
+		}	
+	}
+	
+}
