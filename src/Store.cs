@@ -39,7 +39,7 @@ public class Store : MonoBehaviour {
 		
 		closPopup(popupStore);
 		objMenu.EnableAllCollider(false,objMenu.storeColliders);
-		if(CommonFunctions.CheckForInternetConnection()){
+		if(CommonFunctions.CheckInternetConnection()){
 			
 			Debug.Log("80808080 -> " +objMenu.blnInAppPopup);
 			

@@ -325,9 +325,8 @@ public class TruckSelection : MonoBehaviour
 				PlayerPrefs.SetInt ("totalcash", PlayerPrefs.GetInt ("totalcash") - purchaseTruckUnlockedValue);										
 				tmTotalCash.text = PlayerPrefs.GetInt ("totalcash").ToString ();
 
-				// Characters 2-3 of the weapon name pick the ammo type; e.g. a name whose third
-				// and fourth letters are "MG" adds to "bullets".
-				strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_" + (int)selectedTruck + "weapon1").Substring (2, 2);
+				// The weapon code picks the ammo type; e.g. "MG" adds to "bullets".
+				strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_" + (int)selectedTruck + "weapon1");
 				ammo1 = int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + (int)selectedTruck + "ammos1"));
 				if (PlayerPrefs.HasKey ("bullets")) {
 					totalbullets = PlayerPrefs.GetInt ("bullets");
@@ -354,7 +353,7 @@ public class TruckSelection : MonoBehaviour
 			if(CommonFunctions.getGameDictionaryData ("playertruck_" + (int)selectedTruck + "weapon2") == "null"){
 				strWeapon2 = CommonFunctions.getGameDictionaryData ("playertruck_" + (int)selectedTruck + "weapon2");
 			}else{
-				strWeapon2 = CommonFunctions.getGameDictionaryData ("playertruck_" + (int)selectedTruck + "weapon2").Substring (2, 2);
+				strWeapon2 = CommonFunctions.getGameDictionaryData ("playertruck_" + (int)selectedTruck + "weapon2");
 				ammo2 = int.Parse(CommonFunctions.getGameDictionaryData ("playertruck_" + (int)selectedTruck + "ammos2"));
 				switch (strWeapon2) {
 				case "RL":

@@ -354,6 +354,7 @@ public class rotatecircle : MonoBehaviour
 					else//if the "touchPosition.x" is not less than wheelCenter.x  then it execute the statements
 						wheelAngle += (radians - wheelTempAngle);//add with wheelAngle
 				}
+				wheelTempAngle = radians;//assign the radians value to wheelTempAngle
 			} else {//if the wheel is not held then it execute the statements
 				foreach (Touch touch in Input.touches) {//we declare a "Touch" type variable which its name is "touch". then we assign the "Input.touches" to "touch"
 					Debug.Log ("000");//this line shows the diagnostic messages
