@@ -613,6 +613,7 @@ public class MainMenuUI : MonoBehaviour
 			break;
 		case StoreLevel.Deals:
 			CheckSocialDone ();
+			tmStoreTitle.text = "Purchase - Deals";
 			goStoreCash.SetActive (false);
 			goStoreAmmo.SetActive (false);
 			goStoreDeals.SetActive (true);

@@ -33,7 +33,7 @@ public class GoogleProductTemplate
 
 public class GooglePurchaseTemplate
 {
-	public enum PurchaseState { PURCHASED, CANCELED, REFUNDED }
+	public enum PurchaseState { PURCHASED }
 	public string SKU;
 	public PurchaseState State;
 }

@@ -10,10 +10,10 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum KeyCode { Escape }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 	public enum RuntimePlatform { OSXEditor, Android }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+	public enum FullScreenMovieControlMode { CancelOnInput }
 
 	public struct Touch
 	{
