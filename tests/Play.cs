@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,12 +18,14 @@ public static class Play
 	public static void Start (string scene, bool offline = false, Action setup = null)
 	{
 		Host.Reset ();
-		foreach (Type t in typeof (MainMenuUI).Assembly.GetTypes ()) {
-			if (t.ContainsGenericParameters) continue;
-			foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke (null, null);
-		}
+		// The game's statics as a fresh start of the program has them.
+		MainMenuUI.level_0 = MainMenuUI.MenuLevel.MainMenu;
+		MainMenuUI.storelevel = MainMenuUI.StoreLevel.InApp;
+		rotatecircle.isSpined = false;
+		rotatecircle.strSpine = null;
+		TruckSelection.selectedTruck = TruckSelection.Truck.Truck1;
+		carscript.isGameOver = carscript.blnPause = false;
+		carscript.carInitialSpeed = 0;
 		Host.PrefsFile = Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid () + ".txt");
 		setup?.Invoke ();
 		Host.Offline = offline;
