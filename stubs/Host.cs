@@ -82,10 +82,17 @@ namespace UnityEngine
 				if (go.transform.parent == null) Refresh (go);
 		}
 
-		/// <summary>Runs frames: input set by SetInput holds for the first of them only.</summary>
+		/// <summary>Runs frames: input set by SetInput holds for the first of them only. A scene load
+		/// asked for in a frame happens after it, when the next frame begins, so the host sees the
+		/// frame that asked for it as a player would.</summary>
 		public static void Step (int frames)
 		{
 			for (int n = 0; n < frames && !QuitRequested; n++) {
+				if (pendingScene != null) {
+					string s = pendingScene;
+					pendingScene = null;
+					LoadScene (s);
+				}
 				Time.frameCount++;
 				Time.time += Time.deltaTime;
 				foreach (Action a in nextFrame.ToList ()) { nextFrame.Remove (a); a (); }
@@ -107,11 +114,6 @@ namespace UnityEngine
 				foreach (Object o in destroyQueue.ToList ()) DestroyNow (o);
 				destroyQueue.Clear ();
 				SetInput (null, false);
-				if (pendingScene != null) {
-					string s = pendingScene;
-					pendingScene = null;
-					LoadScene (s);
-				}
 			}
 		}
 
