@@ -180,8 +180,8 @@ namespace UnityEngine
 		[NonSerialized] GameObject _gameObject;
 		public GameObject gameObject { get { return _gameObject; } internal set { _gameObject = value; } }
 		public Transform transform { get { return gameObject.transform; } }
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public override string name { get { return gameObject.name; } }
+		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T> () where T : class { return gameObject.GetComponent<T> (); }
 		public Component GetComponent (Type type) { return gameObject.GetComponent (type); }
 		public T GetComponentInChildren<T> () where T : class { return gameObject.GetComponentInChildren<T> (); }
