@@ -223,7 +223,6 @@ namespace UnityEngine
 		internal float resumeTime;
 		internal int resumeFrame;
 		internal bool done;
-		internal string methodName;
 
 		internal void Step ()
 		{
@@ -248,9 +247,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine (string methodName)
 		{
 			MethodInfo m = Host.FindMethod (GetType (), methodName, 0);
-			Coroutine c = StartCoroutine ((IEnumerator)m.Invoke (this, null));
-			if (c != null) c.methodName = methodName;
-			return c;
+			return StartCoroutine ((IEnumerator)m.Invoke (this, null));
 		}
 
 		public Coroutine StartCoroutine (IEnumerator routine)
