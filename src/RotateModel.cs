@@ -4,7 +4,7 @@ public class RotateModel : MonoBehaviour {
 	public Material[] matColor;
 	
 	GameObject goWheelFL, goWheelFR, goWheelRL, goWheelRR;
-	float wheelSpeed = 5.0f;
+	float wheelSpeed = 300.0f;
 	
 	// Use this for initialization
 	void Awake() {
@@ -20,10 +20,10 @@ public class RotateModel : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		goWheelFL.transform.Rotate( -Vector3.forward * wheelSpeed );
-		goWheelFR.transform.Rotate( -Vector3.forward * wheelSpeed );
-		goWheelRL.transform.Rotate( -Vector3.forward* wheelSpeed );
-		goWheelRR.transform.Rotate( -Vector3.forward* wheelSpeed );
+		goWheelFL.transform.Rotate( -Vector3.forward * wheelSpeed * Time.deltaTime );
+		goWheelFR.transform.Rotate( -Vector3.forward * wheelSpeed * Time.deltaTime );
+		goWheelRL.transform.Rotate( -Vector3.forward* wheelSpeed * Time.deltaTime );
+		goWheelRR.transform.Rotate( -Vector3.forward* wheelSpeed * Time.deltaTime );
 	}
 	
 	void FixedUpdate(){

@@ -24,6 +24,8 @@ public class SentryGun : MonoBehaviour
         Quaternion targetRot = Quaternion.LookRotation(targetPos - transform.position, Vector3.up);
         transform.rotation = Quaternion.Slerp(transform.rotation, targetRot, Time.deltaTime * 2.0f);
 
+        if (!CanSeeTarget())
+            return;
             // check to see if we are close to be aiming our target
             Vector3 forward = transform.TransformDirection(Vector3.forward);
             Vector3 targetDir = target.position - transform.position;

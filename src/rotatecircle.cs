@@ -25,8 +25,8 @@ public class rotatecircle : MonoBehaviour
 	Vector3 axis = new Vector3(0, 0, 1);
 	int SpineValue = 0;
 	/// <summary>
-	/// This is the spin speed in degrees per frame. It is lowered while slowing and is not restored
-	/// here.
+	/// This is the spin speed in degrees per frame. It is lowered while slowing and restored when
+	/// a spin scores nothing.
 	/// </summary>
 	public float anglePerUpdate = 10;
 	public bool isSwipe =false;
@@ -213,6 +213,7 @@ public class rotatecircle : MonoBehaviour
 			// Clearing isSpined lets another swipe start a spin. isright and isleft were already
 			// cleared by LateUpdate.
 			isSpined = false;//assign the value to isSpined
+			anglePerUpdate = 10f;
 			break;
 		}
 	}	

@@ -96,7 +96,8 @@ namespace UnityEngine
 				if (!c.enabled) continue;
 				Bounds b = c.box;
 				float t = Enter (ray.origin, ray.direction, b.min, b.max);
-				if (t >= 0 && t <= maxDistance && t < hit.distance)
+				// As in Unity, a ray that starts inside a collider does not hit it (t is 0 there).
+				if (t > 0 && t <= maxDistance && t < hit.distance)
 					hit = new RaycastHit { collider = c, distance = t, point = ray.origin + ray.direction * t };
 			}
 			return hit.collider != null;

@@ -97,13 +97,24 @@ public class GamePlayTests
 		Assert.Equal (0, Count ("enemyrocket(Clone)"));
 		Play.Do ("wait 1.6");
 		Assert.Equal (3, Count ("enemyrocket(Clone)"));
-		Play.Do ("wait 2.2");
+		// A rocket flies at the launcher's initialSpeed (10), toward the truck.
+		Transform rocket = Play.Find ("enemyrocket(Clone)").transform;
+		Vector3 from = rocket.position;
+		Play.Do ("wait 1");
+		Assert.Equal (10f, Vector3.Distance (from, rocket.position), 2);
+		Assert.True (rocket.position.z < from.z);
+		Play.Do ("wait 4.8");
 		Assert.Equal (0.7f, At ("explosion(Clone)").y, 3);
 		Assert.InRange (At ("explosion(Clone)").z, -1f, 1f);
 		Assert.Equal (50f, carscript.carInitialSpeed);
 		Assert.False (Play.Find ("Camera").GetComponent<Camera> ().enabled);
 		Assert.True (Play.Find ("Main Camera").GetComponent<Camera> ().enabled);
 		Assert.Equal (100 - Play.Find ("turret").GetComponent<RocketLauncher> ().ammoCount, Count ("enemyrocket(Clone)") + Count ("explosion(Clone)"));
+		// Beyond attackRange the turret turns to the truck but holds its fire.
+		Play.Start ("GamePlay");
+		Play.Find ("playertruck").transform.position = new Vector3 (0, 0, -100);
+		Play.Do ("wait 3");
+		Assert.Equal (0, Count ("enemyrocket(Clone)"));
 	}
 
 	[Fact]
