@@ -87,17 +87,17 @@ public class TruckSelection : MonoBehaviour
 	{
 		CommonFunctions.showTurnAds ();
 		goPopupbg = GameObject.Find ("Popup/_transperantBg");
-		tmInAppMsg = goInAppPopup.transform.FindChild("msg").GetComponent (typeof(TextMesh)) as TextMesh;
-		tmInAppTitle = goInAppPopup.transform.FindChild("title").GetComponent (typeof(TextMesh)) as TextMesh;
-		arrSounds = new AudioSource[2];
-		arrSounds [(int)sounds.buttonclick] = GameObject.Find ("sounds/buttonclick").GetComponent (typeof(AudioSource)) as AudioSource;		
+		tmInAppMsg = goInAppPopup.transform.FindChild("msg").GetComponent<TextMesh> ();
+		tmInAppTitle = goInAppPopup.transform.FindChild("title").GetComponent<TextMesh> ();
+		arrSounds = new AudioSource[(int)sounds.length];
+		arrSounds [(int)sounds.buttonclick] = GameObject.Find ("sounds/buttonclick").GetComponent<AudioSource> ();		
 		
-		foreach (ObserverCollider trCollider in this.allColliders) {
-			trCollider.TouchDown += new ObserverColliderTouchEventHandler (processButtonsDown);
-			trCollider.TouchUp += new ObserverColliderTouchEventHandler (this.processButtonsUp);	
+		foreach (ObserverCollider oc in this.allColliders) {
+			oc.TouchDown += new ObserverColliderTouchEventHandler (processButtonsDown);
+			oc.TouchUp += new ObserverColliderTouchEventHandler (this.processButtonsUp);	
 		}
 		tmTotalCash.text = PlayerPrefs.GetInt ("totalcash").ToString ();
-		camGUI = GameObject.Find ("camGUI").GetComponent (typeof(Camera)) as Camera;
+		camGUI = GameObject.Find ("camGUI").GetComponent<Camera> ();
 
 		// Aspect rounded to two decimals, e.g. 960x640 gives 1.5 and the buttons sit at x = ±30;
 		// 16:9 gives 1.78 and falls to the last branch.
@@ -274,23 +274,23 @@ public class TruckSelection : MonoBehaviour
 	}
 	private void DisableCollider ()
 	{
-		foreach (ObserverCollider trCollider in allColliders) {
-			if (trCollider.name == "btnOk" || trCollider.name == "btnCancel") {
+		foreach (ObserverCollider oc in allColliders) {
+			if (oc.name == "btnOk" || oc.name == "btnCancel") {
 				continue;
 			}
-			trCollider.transform.GetComponent<Collider>().enabled = false;
+			oc.transform.GetComponent<Collider>().enabled = false;
 		}
 		
 	}
 	
 	private void EnableCollider ()
 	{
-		foreach (ObserverCollider trCollider in allColliders) {
+		foreach (ObserverCollider oc in allColliders) {
 			// Skips only btnOk, so btnCancel is enabled along with the rest of the screen.
-			if (trCollider.name == "btnOk") {
+			if (oc.name == "btnOk") {
 				continue;
 			}
-			trCollider.transform.GetComponent<Collider>().enabled = true;
+			oc.transform.GetComponent<Collider>().enabled = true;
 		}
 		
 	}
