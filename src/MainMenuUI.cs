@@ -79,7 +79,7 @@ public class MainMenuUI : MonoBehaviour
 	bool isEnoughCash = false, isInternetConnection = false;
 	Store objStore;
 
-	public static MenuLevel level_0 = MenuLevel.MainMenu;
+	public static MenuLevel menulevel = MenuLevel.MainMenu;
 	public enum sounds 
 	{
 		bg,
@@ -189,7 +189,7 @@ public class MainMenuUI : MonoBehaviour
 			PlayerPrefs.SetInt ("GameSound", 1);
 		}
 		// The stored value is 1 for on and 0 for off. A first run defaults to on.
-		blnSound = PlayerPrefs.GetInt ("GameSound") == 1 ? true : false;
+		blnSound = PlayerPrefs.GetInt ("GameSound") == 1;
 		if (blnSound) {
 			trSound.gameObject.active = true;
 			trSoundMute.gameObject.active = false;
@@ -203,25 +203,25 @@ public class MainMenuUI : MonoBehaviour
 		CommonFunctions.showBannerAds ();
 	}
 
-	void EnableAllCollider (bool isDisable)
+	void EnableAllCollider (bool enable)
 	{
-		// The parameter turns colliders on when true. Popup close/ok buttons and anything tagged
-		// tagButtonClickable stay touchable, so an open popup can still be dismissed.
+		// Popup close/ok buttons and anything tagged tagButtonClickable stay touchable, so an open
+		// popup can still be dismissed.
 		foreach (ObserverCollider of in allColliders) {
 			if (of.name == "btnCreditClose"
 			    || of.name == "btnspinecashok" || of.tag == "tagButtonClickable")
 				continue;
-			of.transform.GetComponent<Collider> ().enabled = (isDisable);
+			of.transform.GetComponent<Collider> ().enabled = enable;
 		}
 	}
 
-	public void EnableAllCollider (bool isDisable, ObserverCollider[] levelCollider)
+	public void EnableAllCollider (bool enable, ObserverCollider[] levelCollider)
 	{
 		foreach (ObserverCollider of in levelCollider) {
 			if (of.name == "btnCreditClose"
 			    || of.name == "btnspinecashok" || of.tag == "tagButtonClickable")
 				continue;
-			of.transform.GetComponent<Collider> ().enabled = (isDisable);
+			of.transform.GetComponent<Collider> ().enabled = enable;
 		}
 	}
 
@@ -229,7 +229,7 @@ public class MainMenuUI : MonoBehaviour
 	{
 		PlayerPrefs.SetString ("isspined", "yes");
 		// Marks the spin as used before the timer starts.
-		objSpineTimer.GetComponent<SpineTimer> ().startTimer ();
+		objSpineTimer.startTimer ();
 
 	}
 
@@ -302,9 +302,9 @@ public class MainMenuUI : MonoBehaviour
 			iTween.MoveTo (goStore, iTween.Hash ("x", -100f, "time", 0.3f,
 			                                     "islocal", true, "easetype", iTween.EaseType.linear, "oncomplete", "doneCancel", "oncompletetarget", gameObject));
 			blnpopup = false;
-			level_0 = MenuLevel.MainMenu;
+			menulevel = MenuLevel.MainMenu;
 			storelevel = StoreLevel.InApp;
-		}else if (level_0 == MenuLevel.Store) {
+		}else if (menulevel == MenuLevel.Store) {
 				arrSounds [(int)sounds.buttonclick].Play ();
 				// Arguments are bullets, missiles, rockets, then the cash price. Larger packs cost
 				// more per unit: 100 costs 110, while 10000 costs 15500.
@@ -573,7 +573,7 @@ public class MainMenuUI : MonoBehaviour
 			arrSounds [(int)sounds.buttonclick].Play ();
 			blnpopup = true;
 			storelevel = StoreLevel.InApp;
-			level_0 = MenuLevel.Store;
+			menulevel = MenuLevel.Store;
 			SetStore ();
 			iTween.MoveTo (goStore, iTween.Hash ("x", 0f, "time", 0.3f,
 			                                     "islocal", true, "easetype", iTween.EaseType.linear));

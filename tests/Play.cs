@@ -19,7 +19,7 @@ public static class Play
 	{
 		Host.Reset ();
 		// The game's statics as a fresh start of the program has them.
-		MainMenuUI.level_0 = MainMenuUI.MenuLevel.MainMenu;
+		MainMenuUI.menulevel = MainMenuUI.MenuLevel.MainMenu;
 		MainMenuUI.storelevel = MainMenuUI.StoreLevel.InApp;
 		rotatecircle.isSpined = false;
 		rotatecircle.strSpine = null;
