@@ -283,19 +283,19 @@ public class rotatecircle : MonoBehaviour
 		if (Application.platform == RuntimePlatform.OSXEditor) {//check the current platform is OSXEditor
 			if (wheelBeingHeld) {//if the "wheelBeingHeld" is true then it execute the statements
 				Vector2 touchPosition = Input.mousePosition;//assign the current mouse position(0 - Screenwidth) to touchPosition
-				// Vector2.Angle returns unsigned degrees from 0 to 180, not radians. The side of
-				// the centre decides whether the change is added or subtracted.
-				float radians = Vector2.Angle (Vector2.up, touchPosition - wheelCenter);	//find the angle between Vector2.up and touchPosition - wheelCenter and assign to radians
+				// Vector2.Angle returns unsigned degrees from 0 to 180. The side of the centre
+				// decides whether the change is added or subtracted.
+				float degrees = Vector2.Angle (Vector2.up, touchPosition - wheelCenter);	//find the angle between Vector2.up and touchPosition - wheelCenter and assign to degrees
 				// Within 20 pixels of the centre the angle swings sharply, so drag there is
 				// ignored. wheelTempAngle is still updated below, so no jump follows.
 				if (Vector2.Distance (touchPosition, wheelCenter) > 20f) {//if the "Vector2.Distance" between touchPosition to wheelCenter is greater than 20 pixels, then it execute the statements
 					if (touchPosition.x < wheelCenter.x)// if "touchPosition.x" is less than wheelCenter.x  then it execute the statements
-						wheelAngle -= (radians - wheelTempAngle);//subtract with wheelAngle
+						wheelAngle -= (degrees - wheelTempAngle);//subtract with wheelAngle
 					else//if the "touchPosition.x" is not less than wheelCenter.x  then it execute the statements
-						wheelAngle += (radians - wheelTempAngle);//add with wheelAngle
+						wheelAngle += (degrees - wheelTempAngle);//add with wheelAngle
 					Debug.Log ("02");//this line shows the diagnostic messages
 				}					
-				wheelTempAngle = radians;//assign the radians value to wheelTempAngle
+				wheelTempAngle = degrees;//assign the degrees value to wheelTempAngle
 				if (Input.GetMouseButtonUp (0) ) {//if mouse button up then it execute the statements
 					wheelBeingHeld = false;//set the value for wheelBeingHeld
 					if (!Mathf.Approximately (0f, wheelAngle)) { //if the wheelAngle is not approximately equal to 0f then it execute the statements
@@ -348,14 +348,14 @@ public class rotatecircle : MonoBehaviour
 						}
 					}
 				}
-				float radians = Vector2.Angle (Vector2.up, touchPosition - wheelCenter);//find the vector angle from vector2.up to touchPosition - wheelCenter then calculate  and call with that angle in radians
+				float degrees = Vector2.Angle (Vector2.up, touchPosition - wheelCenter);//find the vector angle from vector2.up to touchPosition - wheelCenter then calculate  and call with that angle in degrees
 				if (Vector2.Distance (touchPosition, wheelCenter) > 20f) { //if the "Vector2.Distance" between touchPosition to wheelCenter is greater than 20 pixels, then it execute the statements
 					if (touchPosition.x < wheelCenter.x)// if "touchPosition.x" is less than wheelCenter.x  then it execute the statements
-						wheelAngle -= (radians - wheelTempAngle);//subtract with wheelAngle
+						wheelAngle -= (degrees - wheelTempAngle);//subtract with wheelAngle
 					else//if the "touchPosition.x" is not less than wheelCenter.x  then it execute the statements
-						wheelAngle += (radians - wheelTempAngle);//add with wheelAngle
+						wheelAngle += (degrees - wheelTempAngle);//add with wheelAngle
 				}
-				wheelTempAngle = radians;//assign the radians value to wheelTempAngle
+				wheelTempAngle = degrees;//assign the degrees value to wheelTempAngle
 			} else {//if the wheel is not held then it execute the statements
 				foreach (Touch touch in Input.touches) {//we declare a "Touch" type variable which its name is "touch". then we assign the "Input.touches" to "touch"
 					Debug.Log ("000");//this line shows the diagnostic messages
