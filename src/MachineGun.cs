@@ -286,11 +286,11 @@ public class MachineGun : MonoBehaviour
 
     void EjectShell()
     {
-        Vector3 vShellForce = ejectPoint.position;
+        Vector3 vShellPosition = ejectPoint.position;
         if (shell)
         {
             GameObject objShell;
-            objShell=shellPool.Spawn(vShellForce, Quaternion.identity, false);
+            objShell=shellPool.Spawn(vShellPosition, Quaternion.identity, false);
             // Integer Random.Range excludes its maximum, so local velocity is x -5..-2, y 2..4 and
             // z 0..3.
             objShell.GetComponent<Rigidbody>().velocity=
@@ -300,11 +300,11 @@ public class MachineGun : MonoBehaviour
 
     void FireOneShot()
     {
-        GameObject objShell=null;
+        GameObject objProjectile=null;
 
 
-        // With isPlayerBullet set, guntype must be one of the four player types below, or objShell
-        // stays null.
+        // With isPlayerBullet set, guntype must be one of the four player types below, or
+        // objProjectile stays null.
         if (isPlayerBullet)
         {
             vBulletPosition = vBulletPosition + new Vector3(0.0f, 0.0f,-2.5f);
@@ -313,24 +313,24 @@ public class MachineGun : MonoBehaviour
                 case GunType.machinegun:
                 case GunType.turretgun:
                 case GunType.sentrygun:
-                    objShell = bulletPool.Spawn(vBulletPosition,  Quaternion.Euler(0,180, 0));
-                    objShell.name = "playerbullet";
+                    objProjectile = bulletPool.Spawn(vBulletPosition,  Quaternion.Euler(0,180, 0));
+                    objProjectile.name = "playerbullet";
                     break;
                 case GunType.grenadelauncher:
-                    objShell = grenadesPool.Spawn(vBulletPosition, Quaternion.Euler(0, 180, 0));
-                    objShell.name = "playergrenade";
+                    objProjectile = grenadesPool.Spawn(vBulletPosition, Quaternion.Euler(0, 180, 0));
+                    objProjectile.name = "playergrenade";
                     break;
                 case GunType.rocketlauncher:
-                    objShell = rocketsPool.Spawn(vBulletPosition, Quaternion.Euler(0, 180, 0));
-                    objShell.name = "playerrocket";
+                    objProjectile = rocketsPool.Spawn(vBulletPosition, Quaternion.Euler(0, 180, 0));
+                    objProjectile.name = "playerrocket";
                     break;
                 case GunType.missilelauncher:
-                    objShell = missilesPool.Spawn(vBulletPosition, Quaternion.Euler(0,180, 0));
-                    objShell.name = "playermissile";
+                    objProjectile = missilesPool.Spawn(vBulletPosition, Quaternion.Euler(0,180, 0));
+                    objProjectile.name = "playermissile";
                     break;
             }
-            objShell.GetComponent<Rigidbody>().freezeRotation = true;
-            objShell.GetComponent<Rigidbody>().AddForce(trSpoint.forward * 15000);
+            objProjectile.GetComponent<Rigidbody>().freezeRotation = true;
+            objProjectile.GetComponent<Rigidbody>().AddForce(trSpoint.forward * 15000);
             // Rounds in one burst step back along z. With the shoot point at z 0, they spawn at
             // -2.5, -20.5 and -38.5. Fire_Primary resets the position for each burst.
             vBulletPosition = vBulletPosition + new Vector3(0.0f, 0.0f, -15.5f);
@@ -346,27 +346,27 @@ public class MachineGun : MonoBehaviour
                 case GunType.enemymachinegun:
                 case GunType.enemyturretgun:
                 case GunType.enemysentrygun:
-                    objShell = bulletPool.Spawn(vBulletPosition, Quaternion.Euler(0, 0, 0));
-                    objShell.name = "enemybullet";
+                    objProjectile = bulletPool.Spawn(vBulletPosition, Quaternion.Euler(0, 0, 0));
+                    objProjectile.name = "enemybullet";
                     break;
                 case GunType.grenadelauncher:
                 case GunType.enemygrenadelauncher:
-                    objShell = grenadesPool.Spawn(vBulletPosition, Quaternion.Euler(0, 0, 0));
-                    objShell.name = "enemygrenade";
+                    objProjectile = grenadesPool.Spawn(vBulletPosition, Quaternion.Euler(0, 0, 0));
+                    objProjectile.name = "enemygrenade";
                     break;
                 case GunType.rocketlauncher:
                 case GunType.enemyrocketlauncher:
-                    objShell = rocketsPool.Spawn(vBulletPosition, Quaternion.Euler(0,0, 0));
-                    objShell.name = "enemyrocket";
+                    objProjectile = rocketsPool.Spawn(vBulletPosition, Quaternion.Euler(0,0, 0));
+                    objProjectile.name = "enemyrocket";
                     break;
                 case GunType.missilelauncher:
                 case GunType.enemymissilelauncher:
-                    objShell = missilesPool.Spawn(vBulletPosition, Quaternion.Euler(0,0, 0));
-                    objShell.name = "enemymissile";
+                    objProjectile = missilesPool.Spawn(vBulletPosition, Quaternion.Euler(0,0, 0));
+                    objProjectile.name = "enemymissile";
                     break;
             }
-            objShell.GetComponent<Rigidbody>().freezeRotation = true;
-            objShell.GetComponentInChildren<Rigidbody>().AddForce(-trSpoint.forward * 7000);
+            objProjectile.GetComponent<Rigidbody>().freezeRotation = true;
+            objProjectile.GetComponentInChildren<Rigidbody>().AddForce(-trSpoint.forward * 7000);
             // With the first subtraction, this moves each enemy round forward 5 on z, so rounds
             // spawn at 2.5, 7.5 and 12.5.
             vBulletPosition = vBulletPosition - new Vector3(0.0f, 0.0f, -2.5f);
