@@ -235,7 +235,6 @@ public class MainMenuUI : MonoBehaviour
 
 	public void processStoreButtonsDown (ObserverTouch source)
 	{
-		string objname = source.TouchCollider.name;
 	}
 	public bool blnpopup = false, blnInAppPopup = false;
 

@@ -8,10 +8,10 @@ public class RotateModel : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake() {
-		goWheelFL = GameObject.Find("FL").gameObject;
-		goWheelFR = GameObject.Find("FR").gameObject;
-		goWheelRL = GameObject.Find("RL").gameObject;
-		goWheelRR = GameObject.Find("RR").gameObject;
+		goWheelFL = GameObject.Find("FL");
+		goWheelFR = GameObject.Find("FR");
+		goWheelRL = GameObject.Find("RL");
+		goWheelRR = GameObject.Find("RR");
 	}
 	
 	void Start () {

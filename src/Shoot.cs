@@ -23,10 +23,10 @@ public class	Shoot : MonoBehaviour {
 	void Start()
 	{	
 		trPlayerTruck	 = GameObject.Find ("playertruck").transform;
-		foreach (ObserverCollider i in allColliders){
-			i.TouchDown += new ObserverColliderTouchEventHandler(processButtonsDown);
-			i.TouchUp += new ObserverColliderTouchEventHandler(processButtonsUp);
-			i.gameObject.SetActive (false);
+		foreach (ObserverCollider oc in allColliders){
+			oc.TouchDown += new ObserverColliderTouchEventHandler(processButtonsDown);
+			oc.TouchUp += new ObserverColliderTouchEventHandler(processButtonsUp);
+			oc.gameObject.SetActive (false);
 		}
 		strWeapon1	=CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"weapon1");
 		strWeapon2	=CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"weapon2");
@@ -171,7 +171,5 @@ public class	Shoot : MonoBehaviour {
 	
 	public void processButtonsUp(ObserverTouch source){
 		source.TouchCollider.GetComponent<Renderer>().material = matGlowOff;
-		
-		string strBtnClicked = source.TouchCollider.name;
 	}
 }

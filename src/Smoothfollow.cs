@@ -9,12 +9,12 @@ public class Smoothfollow : MonoBehaviour
 	private float smooth ;
 	private Transform trCam;
 	public static int cam;
-	private Camera cam1 ;
+	private Camera camMain ;
 
 	void Start ()
 	{
-		cam1 = GameObject.Find("Main Camera").GetComponent<Camera>();
-		trCam = cam1.transform;
+		camMain = GameObject.Find("Main Camera").GetComponent<Camera>();
+		trCam = camMain.transform;
 		if(TruckSelection.selectedTruck==TruckSelection.Truck.Truck3)
 		{
 			distance = 15.0f;		

@@ -29,9 +29,9 @@ public class Store : MonoBehaviour {
 	
 	void Start(){
 		
-		foreach (ObserverCollider i in allColliders){
-			i.TouchDown += new ObserverColliderTouchEventHandler(processButtonsDown);
-			i.TouchUp += new ObserverColliderTouchEventHandler(processButtonsUp);
+		foreach (ObserverCollider oc in allColliders){
+			oc.TouchDown += new ObserverColliderTouchEventHandler(processButtonsDown);
+			oc.TouchUp += new ObserverColliderTouchEventHandler(processButtonsUp);
 		}
 	}
 	
@@ -90,9 +90,6 @@ public class Store : MonoBehaviour {
 	public void processButtonsDown(ObserverTouch source){
 		
 		if(isbtnpressed){ return;  }
-		
-		string strBtnClicked = source.TouchCollider.name;
-		GameObject goBtnClicked = source.TouchCollider.gameObject;
 		
 		auButton.Play();
 		
